@@ -1,0 +1,130 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace ItemRT_Editor
+{
+    /// <summary>
+    /// Maps an episode index to its display name and back.
+    /// </summary>
+    public class EpisodeNumberConverter : IValueConverter
+    {
+        public Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
+        {
+            int i = (int)value;
+            // Only the upper bound is checked, so a negative index throws instead of showing
+            // "???".
+            if (i < ItemRT_Editor.Common.PSOData.Episodes.Length)
+            {
+                return ItemRT_Editor.Common.PSOData.Episodes[i];
+            }
+            return "???";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string x = (string)value;
+
+            // The loop is bounded by the length of Difficulties while it indexes Episodes, so the
+            // two arrays are expected to line up in length.
+            for (int i = 0; i < ItemRT_Editor.Common.PSOData.Difficulties.Length; i++)
+            {
+                if (x == ItemRT_Editor.Common.PSOData.Episodes[i])
+                {
+                    return i;
+                }
+            }
+            // An unknown name throws rather than returning a binding error value.
+            throw new Exception("Invalid Episode");
+        }
+    }
+
+    /// <summary>
+    /// Maps a difficulty index to its name using Difficulties. DifficultyExNumberConverter does the
+    /// same with DifficultiesEx, the list the HTML export prints.
+    /// </summary>
+    public class DifficultyNumberConverter : IValueConverter
+    {
+        public Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
+        {
+            int i = (int)value;
+            if (i < ItemRT_Editor.Common.PSOData.Difficulties.Length)
+            {
+                return ItemRT_Editor.Common.PSOData.Difficulties[i];
+            }
+            return "???";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string x = (string)value;
+
+            for (int i = 0; i < ItemRT_Editor.Common.PSOData.Difficulties.Length; i++)
+            {
+                if (x == ItemRT_Editor.Common.PSOData.Difficulties[i])
+                {
+                    return i;
+                }
+            }
+
+            throw new Exception("Invalid Difficulty");
+        }
+    }
+    
+    public class DifficultyExNumberConverter : IValueConverter
+    {
+        public Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
+        {
+            int i = (int)value;
+            if (i < ItemRT_Editor.Common.PSOData.DifficultiesEx.Length)
+            {
+                return ItemRT_Editor.Common.PSOData.DifficultiesEx[i];
+            }
+            return "???";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string x = (string)value;
+
+            for (int i = 0; i < ItemRT_Editor.Common.PSOData.DifficultiesEx.Length; i++)
+            {
+                if (x == ItemRT_Editor.Common.PSOData.DifficultiesEx[i])
+                {
+                    return i;
+                }
+            }
+            throw new Exception("Invalid Difficulty");
+        }
+    }
+
+    /// <summary>
+    /// Maps a section index to its name. ConvertBack returns the first exact, case-sensitive match.
+    /// </summary>
+    public class SectionIDNumberConverter : IValueConverter
+    {
+        public Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
+        {
+            int i = (int)value;
+            if (i < ItemRT_Editor.Common.PSOData.SectionID.Length)
+            {
+                return ItemRT_Editor.Common.PSOData.SectionID[i];
+            }
+            return "???";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string x = (string)value;
+
+            for (int i = 0; i < ItemRT_Editor.Common.PSOData.SectionID.Length; i++)
+            {
+                if (x == ItemRT_Editor.Common.PSOData.SectionID[i])
+                {
+                    return i;
+                }
+            }
+            throw new Exception("Invalid Section ID");
+        }
+    }
+}

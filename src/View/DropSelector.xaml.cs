@@ -1,0 +1,55 @@
+using ItemRT_Editor.ViewModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Common = ItemRT_Editor.Common;
+
+namespace ItemRT_Editor.View
+{
+    /// <summary>
+    /// Interaction logic for DropSelector.xaml
+    /// </summary>
+    public partial class DropSelector:Window
+    {
+        public DropSelectorVM ds;
+        DropVM _backup;
+        public DropSelector(Common.PSOData pso, DropVM drop)
+        {
+            InitializeComponent();
+            // Keeps a reference to the caller's drop. The view model edits its own copy, and
+            // changes reach the caller only through Save.
+            _backup = drop;
+            this.DataContext = ds = new DropSelectorVM(this, pso, drop);
+        }
+        public void Save(object sender, RoutedEventArgs e)
+        {
+            // Only these four fields are copied back to the caller's drop.
+            _backup.ItemID = ds.Drop.ItemID;
+            _backup.Name = ds.Drop.Name;
+            _backup.Area = ds.Drop.Area;
+            _backup.Rate = ds.Drop.Rate;
+            // Result stays at its default when the window is closed without saving.
+            ds.Result = true;
+            this.Close();
+        }
+
+        public void Close(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+
+        private void TextBox_MouseWheel(object sender, MouseWheelEventArgs e)
+        {
+            var t = sender as TextBox;
+            int value;
+            if (t == null || !int.TryParse(t.Text, out value))
+            {
+                return;
+            }
+            // Each wheel notch moves the value by one. Text that is not an integer is left as it
+            // is.
+            value += (e.Delta > 0) ? 1 : -1;
+            t.Text = value.ToString();
+        }
+    }
+}
