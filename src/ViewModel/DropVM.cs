@@ -23,8 +23,8 @@ namespace ItemRT_Editor.ViewModel
         private string name;
         public string Name { get { return name; } set { if (value != name) { name = value; OnPropertyChanged("Name"); } } }
 
-        private int itemID;
-        public int ItemID { get { return itemID; }
+        private uint itemID;
+        public uint ItemID { get { return itemID; }
             // The name is looked up before Update so the tooltip shows the new item. Raising a
             // change with a null name refreshes every binding, including the derived rates.
             set { if (value != itemID) { itemID = value; Name = SearchName(value); Update(); OnPropertyChanged(null); } } }
@@ -101,9 +101,10 @@ namespace ItemRT_Editor.ViewModel
             // r never wraps.
             var r = n * n2;
             
-            // This is roughly (r + 1) / 2^32, so Rate 0x45 gives about 385 / 2^32. Rate 0 is
-            // forced to exactly zero rather than going through the formula.
-            RareRate = Rate != 0U ? (1f - (float)(uint.MaxValue - r) / (uint.MaxValue + 1f)) : 0f;
+            // This is (r + 1) / 2^32, so Rate 0x45 gives 385 / 2^32. It is worked out in double:
+            // in float, the small rates came out as 0 or 512 / 2^32. Rate 0 is forced to exactly
+            // zero rather than going through the formula.
+            RareRate = Rate != 0U ? (float)(1d - (double)(uint.MaxValue - r) / (uint.MaxValue + 1d)) : 0f;
             // DAR is stored as a whole percent, so DAR 50 halves RareRate. The DAR setter does not
             // call Update, so this uses whatever DAR held at the last Update.
             DropRate = (1f * DAR / 100f) * RareRate;
@@ -117,7 +118,7 @@ namespace ItemRT_Editor.ViewModel
                 ItemID, Name, PSOData.Episodes[Episode], PSOData.DifficultiesEx[Difficulty], MonsterName, 1f * DAR / 100f, Rate, RareRate, RareRateFraction, DropRate, DropRateFraction);
         }
 
-        private string SearchName(int id)
+        private string SearchName(uint id)
         {
             // The third byte of the id (bits 16 to 23 on a little-endian machine) selects the item
             // table. For type 0x01, the second byte then picks frame, barrier or unit.
