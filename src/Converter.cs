@@ -127,4 +127,26 @@ namespace ItemRT_Editor
             throw new Exception("Invalid Section ID");
         }
     }
+
+    /// <summary>
+    /// Shows an item ID as the six hex digits used everywhere else, and reads it back. Text that
+    /// is not hex is refused, and the drop keeps its ID.
+    /// </summary>
+    public class HexConverter : IValueConverter
+    {
+        public Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
+        {
+            return ((uint)value).ToString("X6");
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            uint id;
+            if (uint.TryParse((string)value, NumberStyles.HexNumber, culture, out id))
+            {
+                return id;
+            }
+            return System.Windows.DependencyProperty.UnsetValue;
+        }
+    }
 }

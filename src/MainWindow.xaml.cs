@@ -27,7 +27,7 @@ namespace ItemRT_Editor
         {
             if(dg.CurrentColumn != null)
             {
-                // Passes the display position, so it follows columns the user has reordered.
+                // The columns can't be reordered, so the display position is the section index.
                 vm.SelectedColumn = dg.CurrentColumn.DisplayIndex;
             }
         }

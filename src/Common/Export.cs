@@ -39,6 +39,8 @@ namespace ItemRT_Editor.Common
         {
             this.method = n;
             this.pso = pso;
+            // Attached before the dialog can start the work.
+            pd.DoWork += DoWork;
 
             // The first file picked is the base table. Cancelling here, or a failed load, ends the
             // export and nothing is written.
@@ -81,16 +83,11 @@ namespace ItemRT_Editor.Common
                         if (dlgresult == true)
                         {
                             path = fldBrwDialog.SelectedPath;
-                            // The dialog is shown here, before DoWork is attached below. The
-                            // handler is only added after this call returns.
                             StartProcess();
                         }
                     }
                 }
             }
-
-
-            pd.DoWork += DoWork;
         }
 
         private void StartProcess()

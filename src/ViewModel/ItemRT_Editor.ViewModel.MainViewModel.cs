@@ -107,6 +107,7 @@ namespace ItemRT_Editor.ViewModel
             CEditDrop = new Command(EditDrop, true);
             COpen = new Command(Open, true);
             CSaveAs = new Command(SaveAs, true);
+            CExportHTML = new Command(ExportHTML, true);
             CAbout = new Command(About, true);
         }
 
