@@ -576,9 +576,9 @@ namespace ItemRT_Editor.Common
                         int rate = int.Parse(split[4]);
 
                         int offset;
-                        // The item column is read as hex. A leading quote, as SaveCSV writes it,
-                        // fails to parse and is reported as an invalid parameter.
-                        uint item = uint.Parse(split[5], NumberStyles.HexNumber);
+                        // The item column is read as hex, with or without the leading quote that
+                        // SaveCSV writes.
+                        uint item = uint.Parse(split[5].TrimStart('\''), NumberStyles.HexNumber);
 
                         if (type == 0)
                         {

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using mvvm;
+using Ookii.Dialogs.Wpf;
 using ItemRT_Editor.View;
 using ItemRT_Editor.Common;
 
@@ -108,6 +109,9 @@ namespace ItemRT_Editor.ViewModel
             COpen = new Command(Open, true);
             CSaveAs = new Command(SaveAs, true);
             CExportHTML = new Command(ExportHTML, true);
+            CExportCSV = new Command(ExportCSV, true);
+            CImportCSV = new Command(ImportCSV, true);
+            CImportLegacy = new Command(ImportLegacy, true);
             CAbout = new Command(About, true);
         }
 
@@ -132,6 +136,20 @@ namespace ItemRT_Editor.ViewModel
             dropList[1] = new DropListVM(this);
         }
 
+        /// <summary>
+        /// Shows a whole table read from data, in place of the current one.
+        /// </summary>
+        private void ShowDrops(byte[] data)
+        {
+            InitializeDrops();
+            var dropLists = F.ReadDrops(data, pso);
+            dropList[0].DropList = dropLists[0];
+            dropList[1].DropList = dropLists[1];
+
+            // Shows the new list for the current DropType and applies the filter to it.
+            SelectDropAndFilter();
+        }
+
         public Command COpen { get; set; }
         public void Open(object o)
         {
@@ -145,19 +163,12 @@ namespace ItemRT_Editor.ViewModel
                     // and the current tables stay as they were.
                     if (data.Length == 339968)
                     {
-                        InitializeDrops();
-                        var dropLists = F.ReadDrops(data, pso);
-                        dropList[0].DropList = dropLists[0];
-                        dropList[1].DropList = dropLists[1];
+                        ShowDrops(data);
 
                         // Kept so Save As offers the same folder and name.
                         file = System.IO.Path.GetFileName(fn);
                         path = System.IO.Path.GetDirectoryName(fn);
                         w.Title = $"ItemRT Editor - [{System.IO.Path.Combine(path, file)}]";
-
-                        // Shows the new list for the current DropType and applies the filter to
-                        // it.
-                        SelectDropAndFilter();
                     }
                     else
                     {
@@ -189,6 +200,46 @@ namespace ItemRT_Editor.ViewModel
                         w.Title = $"ItemRT Editor - [{System.IO.Path.Combine(path, file)}]";
                     }
                 }
+            }
+        }
+
+        public Command CExportCSV { get; set; }
+        public void ExportCSV(object o)
+        {
+            // Writes the shown list; nothing can be exported until a file has been opened.
+            if (dropList != null)
+            {
+                string fn = F.SaveFile(w, "CSV (*.csv)|*.csv", true, true, path, null);
+                if (!string.IsNullOrWhiteSpace(fn))
+                    F.SaveCSV(fn, Drops);
+            }
+        }
+
+        public Command CImportCSV { get; set; }
+        public void ImportCSV(object o)
+        {
+            // The rows go into the open table, for the shown drop type.
+            if (dropList != null)
+            {
+                string fn = F.LoadFile(w, "CSV (*.csv)|*.csv", path);
+                if (string.IsNullOrWhiteSpace(fn))
+                    return;
+
+                byte[] data = F.LoadCSV(fn, F.WriteDrops(dropList), Filter.DropType);
+                if (data != null)
+                    ShowDrops(data);
+            }
+        }
+
+        public Command CImportLegacy { get; set; }
+        public void ImportLegacy(object o)
+        {
+            var d = new VistaFolderBrowserDialog();
+            if (d.ShowDialog() == true)
+            {
+                byte[] data = F.LoadLegacyDrops(d.SelectedPath);
+                if (data != null)
+                    ShowDrops(data);
             }
         }
 
