@@ -102,8 +102,9 @@ namespace prs
             {
                 if (p + 2 < n)
                 {
-                    prev[p] = head[Hash(p)];
-                    head[Hash(p)] = p;
+                    int h = Hash(p);
+                    prev[p] = head[h];
+                    head[h] = p;
                 }
             }
 
