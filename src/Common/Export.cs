@@ -128,11 +128,11 @@ namespace ItemRT_Editor.Common
                     {
                         for (int sect = 0; sect < 10; sect++)
                         {
-                            // This sets the cancel flag but does not leave the loops, so the run
-                            // goes on.
+                            // A cancel from the dialog ends the run here: nothing more is built or written.
                             if (pd.CancellationPending)
                             {
                                 e.Cancel = true;
+                                return;
                             }
                             for (int l = 0; l < mobdroplist.Count; l++)
                             {
