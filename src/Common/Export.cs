@@ -60,10 +60,9 @@ namespace ItemRT_Editor.Common
                         orig = F.LoadData(origFile, false);
                         if (orig != null)
                         {
-                            // The merge walks 4-byte words up to the shorter of the two arrays.
-                            // ToInt32 needs four bytes at i, so both lengths are taken as
-                            // multiples of 4.
-                            for (int i = 0; i < baseRTData.Length && i < orig.Length; i += 4)
+                            // The merge walks whole 4-byte words up to the shorter of the two
+                            // arrays. A trailing part word is left as the base has it.
+                            for (int i = 0; i + 4 <= baseRTData.Length && i + 4 <= orig.Length; i += 4)
                             {
                                 if (BitConverter.ToInt32(orig, i) != 0)
                                 {
@@ -192,6 +191,12 @@ namespace ItemRT_Editor.Common
                         File.AppendAllText(finalpath, string.Format("<div id=\"ep_{0}_diff_{1}\" style=\"display: none;\">\n", ep, diff));
                         for (int sect = 0; sect < 10; sect++)
                         {
+                            // A cancel ends the run here too; the sections already appended stay.
+                            if (pd.CancellationPending)
+                            {
+                                e.Cancel = true;
+                                return;
+                            }
                             sb_row = new StringBuilder();
                             for (int l = 0; l < mobdroplist.Count; l++)
                             {
@@ -244,6 +249,11 @@ namespace ItemRT_Editor.Common
 
                     for (int diff = 0; diff < 4; diff++)
                     {
+                        if (pd.CancellationPending)
+                        {
+                            e.Cancel = true;
+                            return;
+                        }
                         sb_row = new StringBuilder();
                         for (int l = 0; l < mobdroplist.Count; l++)
                         {

@@ -54,9 +54,8 @@ namespace ItemRT_Editor.Common
             double k = num;
             double h_last = 1;
             int b = 1;
-            // Only the fractional part is kept here. The numerator is rebuilt from it as round(q *
-            // denominator).
-            double q = num - (Convert.ToDouble((int)num));
+            // The numerator is rebuilt as round(q * denominator), so q keeps the whole part too.
+            double q = num;
 
             while ((b < maxIterations) && (Math.Abs((h_last / h[b]) - num) > epsilon))
             {
@@ -652,6 +651,7 @@ namespace ItemRT_Editor.Common
                         }
                     }
                 }
+                return true;
             }
             catch (Exception ex)
             {
