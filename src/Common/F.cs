@@ -54,15 +54,14 @@ namespace ItemRT_Editor.Common
             double k = num;
             double h_last = 1;
             int b = 1;
-            // The numerator is rebuilt as round(q * denominator), so q keeps the whole part too.
-            double q = num;
 
             while ((b < maxIterations) && (Math.Abs((h_last / h[b]) - num) > epsilon))
             {
                 b++;
                 k = 1.0 / (k - (int)k);
                 h[b] = h[b - 1] * (int)k + h[b - 2];
-                h_last = (int)((q * h[b]) + 0.5);
+                // The numerator is round(num * denominator), so the whole part is kept.
+                h_last = (int)((num * h[b]) + 0.5);
             }
             return string.Format("{0}/{1}", h_last.ToString(), h[b].ToString());
         }
