@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
+using ItemRT_Editor.Common;
 
 namespace ItemRT_Editor
 {
@@ -14,9 +15,9 @@ namespace ItemRT_Editor
             int i = (int)value;
             // Only the upper bound is checked, so a negative index throws instead of showing
             // "???".
-            if (i < ItemRT_Editor.Common.PSOData.Episodes.Length)
+            if (i < PSOData.Episodes.Length)
             {
-                return ItemRT_Editor.Common.PSOData.Episodes[i];
+                return PSOData.Episodes[i];
             }
             return "???";
         }
@@ -25,11 +26,9 @@ namespace ItemRT_Editor
         {
             string x = (string)value;
 
-            // The loop is bounded by the length of Difficulties while it indexes Episodes, so the
-            // two arrays are expected to line up in length.
-            for (int i = 0; i < ItemRT_Editor.Common.PSOData.Difficulties.Length; i++)
+            for (int i = 0; i < PSOData.Episodes.Length; i++)
             {
-                if (x == ItemRT_Editor.Common.PSOData.Episodes[i])
+                if (x == PSOData.Episodes[i])
                 {
                     return i;
                 }
@@ -48,9 +47,9 @@ namespace ItemRT_Editor
         public Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
         {
             int i = (int)value;
-            if (i < ItemRT_Editor.Common.PSOData.Difficulties.Length)
+            if (i < PSOData.Difficulties.Length)
             {
-                return ItemRT_Editor.Common.PSOData.Difficulties[i];
+                return PSOData.Difficulties[i];
             }
             return "???";
         }
@@ -59,9 +58,9 @@ namespace ItemRT_Editor
         {
             string x = (string)value;
 
-            for (int i = 0; i < ItemRT_Editor.Common.PSOData.Difficulties.Length; i++)
+            for (int i = 0; i < PSOData.Difficulties.Length; i++)
             {
-                if (x == ItemRT_Editor.Common.PSOData.Difficulties[i])
+                if (x == PSOData.Difficulties[i])
                 {
                     return i;
                 }
@@ -76,9 +75,9 @@ namespace ItemRT_Editor
         public Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
         {
             int i = (int)value;
-            if (i < ItemRT_Editor.Common.PSOData.DifficultiesEx.Length)
+            if (i < PSOData.DifficultiesEx.Length)
             {
-                return ItemRT_Editor.Common.PSOData.DifficultiesEx[i];
+                return PSOData.DifficultiesEx[i];
             }
             return "???";
         }
@@ -87,9 +86,9 @@ namespace ItemRT_Editor
         {
             string x = (string)value;
 
-            for (int i = 0; i < ItemRT_Editor.Common.PSOData.DifficultiesEx.Length; i++)
+            for (int i = 0; i < PSOData.DifficultiesEx.Length; i++)
             {
-                if (x == ItemRT_Editor.Common.PSOData.DifficultiesEx[i])
+                if (x == PSOData.DifficultiesEx[i])
                 {
                     return i;
                 }
@@ -106,9 +105,9 @@ namespace ItemRT_Editor
         public Object Convert(Object value, Type targetType, Object parameter, CultureInfo culture)
         {
             int i = (int)value;
-            if (i < ItemRT_Editor.Common.PSOData.SectionID.Length)
+            if (i < PSOData.SectionID.Length)
             {
-                return ItemRT_Editor.Common.PSOData.SectionID[i];
+                return PSOData.SectionID[i];
             }
             return "???";
         }
@@ -117,9 +116,9 @@ namespace ItemRT_Editor
         {
             string x = (string)value;
 
-            for (int i = 0; i < ItemRT_Editor.Common.PSOData.SectionID.Length; i++)
+            for (int i = 0; i < PSOData.SectionID.Length; i++)
             {
-                if (x == ItemRT_Editor.Common.PSOData.SectionID[i])
+                if (x == PSOData.SectionID[i])
                 {
                     return i;
                 }

@@ -1,4 +1,3 @@
-using ItemRT_Editor.Common;
 using ItemRT_Editor.ViewModel;
 using Ookii.Dialogs.Wpf;
 using System;
@@ -15,8 +14,6 @@ namespace ItemRT_Editor.Common
     /// </summary>
     public class Export
     {
-        private static String nl = Environment.NewLine;
-
         /// <summary>
         /// Selects which pages DoWork writes. -1 writes all three layouts in one pass.
         /// </summary>
@@ -108,7 +105,7 @@ namespace ItemRT_Editor.Common
             string finalpath;
             var sb_row = new StringBuilder();
             var sb_column = new StringBuilder();
-            ItemRT_Editor.ViewModel.DropVM drop;
+            DropVM drop;
             // count is shared by all layouts so the progress keeps rising across a -1 run.
             int count = 0,dc;
 
@@ -160,7 +157,7 @@ namespace ItemRT_Editor.Common
                                         count++;
                                         // Example: count 1200 with dropmob 4800 gives (1200 /
                                         // 4800) * 100 = 25%.
-                                        dc = (int)(((float)count / (float)dropmob) * 100);
+                                        dc = (int)(((float)count / dropmob) * 100);
                                         pd.ReportProgress(0, null, $"Completed: {dc}%");
                                     }
                                 }
@@ -175,7 +172,7 @@ namespace ItemRT_Editor.Common
             
             if (method == 1 || method == -1)
             {
-                finalpath = path + string.Format(@"\page_drop.html");
+                finalpath = path + @"\page_drop.html";
                 // Empties the file first, since everything after this appends to it.
                 File.WriteAllText(finalpath, "");
                 for (int ep = 0; ep < 4; ep++)
@@ -219,7 +216,7 @@ namespace ItemRT_Editor.Common
                                         };
                                         sb_row.Append(string.Format(Properties.Resources.strTableRowSingleID, IDList));
                                         count++;
-                                        dc = (int)(((float)count / (float)dropmob) * 100);
+                                        dc = (int)(((float)count / dropmob) * 100);
                                         pd.ReportProgress(0, null, $"Completed: {dc}%");
                                     }
                                 }
@@ -285,7 +282,7 @@ namespace ItemRT_Editor.Common
                                     // Counted once per monster here, not once per section as in
                                     // the other layouts.
                                     count++;
-                                    dc = (int)(((float)count / (float)dropmob) * 100);
+                                    dc = (int)(((float)count / dropmob) * 100);
                                     pd.ReportProgress(0, null, $"Completed: {dc}%");
                                 }
                             }

@@ -556,7 +556,7 @@ namespace ItemRT_Editor.Common
 
                     split = file[i].Split(',');
                     // ep,diff,sid,rti,rate,id,area,monster,item,dar,droprate\n
-                    if (split.Length < (7))
+                    if (split.Length < 7)
                     {
                         // The line number shown here counts from 0.
                         MessageBox.Show(@"Insufficient parameters in: "

@@ -107,7 +107,7 @@ namespace ItemRT_Editor.ViewModel
             RareRate = Rate != 0U ? (float)(1d - (double)(uint.MaxValue - r) / (uint.MaxValue + 1d)) : 0f;
             // DAR is stored as a whole percent, so DAR 50 halves RareRate. The DAR setter does not
             // call Update, so this uses whatever DAR held at the last Update.
-            DropRate = (1f * DAR / 100f) * RareRate;
+            DropRate = (DAR / 100f) * RareRate;
 
             // Box drops have no monster or DAR line, and only the overall drop chance is shown.
             if (IsBox)
@@ -115,7 +115,7 @@ namespace ItemRT_Editor.ViewModel
                 ItemID, Name, PSOData.Episodes[Episode], PSOData.DifficultiesEx[Difficulty], Area, Rate, DropRate, DropRateFraction);
             else
                 ToolTip = string.Format("Item ID: {0:X6} - Item Name: {1}\nEpisode: {2} - Difficulty: {3} - Monster: {4}\nDAR: {5:P} - Rate: {6}\nRare Rate: {7:P5} - {8}\nDrop Rate: {9:P5} - {10}",
-                ItemID, Name, PSOData.Episodes[Episode], PSOData.DifficultiesEx[Difficulty], MonsterName, 1f * DAR / 100f, Rate, RareRate, RareRateFraction, DropRate, DropRateFraction);
+                ItemID, Name, PSOData.Episodes[Episode], PSOData.DifficultiesEx[Difficulty], MonsterName, DAR / 100f, Rate, RareRate, RareRateFraction, DropRate, DropRateFraction);
         }
 
         private string SearchName(uint id)

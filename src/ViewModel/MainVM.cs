@@ -73,10 +73,9 @@ namespace ItemRT_Editor.ViewModel
                 OnPropertyChanged("SelectedCell");
 
                 // A cell without a column gives -1, which EditDrop treats as no column selected.
-                var x = selectedCell;
-                if (x.Column != null)
+                if (selectedCell.Column != null)
                 {
-                    SelectedColumn = x.Column.DisplayIndex;
+                    SelectedColumn = selectedCell.Column.DisplayIndex;
                 }
                 else
                 {
@@ -258,8 +257,7 @@ namespace ItemRT_Editor.ViewModel
         public Command CEditDrop { get; set; }
         public void EditDrop(object o)
         {
-            int iO = Convert.ToInt32(o);
-            switch (iO)
+            switch (Convert.ToInt32(o))
             {
                 case 0: //Select single.
                     if (Drops != null)
@@ -268,8 +266,7 @@ namespace ItemRT_Editor.ViewModel
                         // row is selected.
                         if (SelectedCell.Item != null && SelectedColumn >= 0 && SelectedColumn < 10)
                         {
-                            DropVM drop = null;
-                            drop = (SelectedCell.Item as RTIndex).IDList[SelectedColumn];
+                            DropVM drop = (SelectedCell.Item as RTIndex).IDList[SelectedColumn];
 
                             if (drop != null)
                             {
