@@ -142,7 +142,7 @@ namespace ItemRT_Editor.Common
                                         // Order must match the placeholders {0}..{8} in
                                         // strTableRowFilter. The fraction "a/b" becomes
                                         // "a&frasl;b", and a fraction without a '/' throws here.
-                                        var IDList = new object[] {
+                                        var values = new object[] {
                                         PSOData.Episodes[ep],
                                         PSOData.DifficultiesEx[diff],
                                         PSOData.SectionID[sect],
@@ -153,7 +153,7 @@ namespace ItemRT_Editor.Common
                                         drop.RareRate,
                                         drop.DropRate
                                         };
-                                        sb_row.Append(string.Format(Properties.Resources.strTableRowFilter, IDList));
+                                        sb_row.Append(string.Format(Properties.Resources.strTableRowFilter, values));
                                         count++;
                                         // Example: count 1200 with dropmob 4800 gives (1200 /
                                         // 4800) * 100 = 25%.
@@ -206,7 +206,7 @@ namespace ItemRT_Editor.Common
                                         // Order must match the placeholders in
                                         // strTableRowSingleID. The section is not in the row
                                         // because it is passed to the surrounding table.
-                                        var IDList = new object[] {
+                                        var values = new object[] {
                                         drop.MonsterName,
                                         drop.Name,
                                         drop.DropRateFraction.Split('/')[0]+"&frasl;"+drop.DropRateFraction.Split('/')[1],
@@ -214,7 +214,7 @@ namespace ItemRT_Editor.Common
                                         drop.RareRate,
                                         drop.DropRate
                                         };
-                                        sb_row.Append(string.Format(Properties.Resources.strTableRowSingleID, IDList));
+                                        sb_row.Append(string.Format(Properties.Resources.strTableRowSingleID, values));
                                         count++;
                                         dc = (int)(((float)count / dropmob) * 100);
                                         pd.ReportProgress(0, null, $"Completed: {dc}%");
@@ -266,7 +266,7 @@ namespace ItemRT_Editor.Common
                                     {
                                         drop = rt.IDList[sect];
 
-                                        var IDList = new object[] {
+                                        var values = new object[] {
                                         PSOData.SectionID[sect],
                                         drop.Name,
                                         drop.DropRateFraction.Split('/')[0]+"&frasl;"+drop.DropRateFraction.Split('/')[1],
@@ -274,7 +274,7 @@ namespace ItemRT_Editor.Common
                                         drop.RareRate,
                                         drop.DropRate
                                         };
-                                        sb_column.Append(string.Format(Properties.Resources.strTableColumnAIO, IDList));
+                                        sb_column.Append(string.Format(Properties.Resources.strTableColumnAIO, values));
                                     }
 
                                     sb_row.Append(String.Format(Properties.Resources.strTableRowAIO, rt.Name, sb_column.ToString()));

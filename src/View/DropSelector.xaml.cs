@@ -11,25 +11,25 @@ namespace ItemRT_Editor.View
     /// </summary>
     public partial class DropSelector:Window
     {
-        public DropSelectorVM ds;
-        DropVM _backup;
+        public DropSelectorVM vm;
+        DropVM _drop;
         public DropSelector(Common.PSOData pso, DropVM drop)
         {
             InitializeComponent();
             // Keeps a reference to the caller's drop. The view model edits its own copy, and
             // changes reach the caller only through Save.
-            _backup = drop;
-            this.DataContext = ds = new DropSelectorVM(this, pso, drop);
+            _drop = drop;
+            this.DataContext = vm = new DropSelectorVM(this, pso, drop);
         }
         public void Save(object sender, RoutedEventArgs e)
         {
             // Only these four fields are copied back to the caller's drop.
-            _backup.ItemID = ds.Drop.ItemID;
-            _backup.Name = ds.Drop.Name;
-            _backup.Area = ds.Drop.Area;
-            _backup.Rate = ds.Drop.Rate;
+            _drop.ItemID = vm.Drop.ItemID;
+            _drop.Name = vm.Drop.Name;
+            _drop.Area = vm.Drop.Area;
+            _drop.Rate = vm.Drop.Rate;
             // Result stays at its default when the window is closed without saving.
-            ds.Result = true;
+            vm.Result = true;
             this.Close();
         }
 

@@ -290,7 +290,7 @@ namespace ItemRT_Editor.ViewModel
                                 //Row.
                                 DropSelector ds = new DropSelector(pso, dr) { Owner = w };
                                 ds.ShowDialog();
-                                if (ds.ds.Result)
+                                if (ds.vm.Result)
                                 {
                                     for (int i = 0; i < rt.IDList.Count; i++)
                                     {
