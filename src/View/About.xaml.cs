@@ -14,8 +14,8 @@ namespace ItemRT_Editor.View
         {
             InitializeComponent();
             System.Reflection.Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
-            // Indexing with [0] throws if the assembly has no title attribute. Line 578 does the
-            // same for the description.
+            // Indexing with [0] throws if the assembly has no title attribute. The description
+            // below is read the same way.
             this.name.Content = ((System.Reflection.AssemblyTitleAttribute)asm.GetCustomAttributes(typeof(System.Reflection.AssemblyTitleAttribute), false)[0]).Title;
             // Only the major and minor parts of the version are shown.
             this.ver.Content = $"v{asm.GetName().Version.Major}.{asm.GetName().Version.Minor}";
